@@ -20,12 +20,12 @@ namespace Rhythm.Presenter.Entity
         private void Start()
         {
             // Skip(1) keeps the starting state from moving the player at startup. Any state other
-            // than Left moves right.
+            // than Title moves right.
             homePresenter.CurrentState
                 .Skip(1)
                 .Subscribe(currentState =>
                 {
-                    if (currentState == HomeState.Left)
+                    if (currentState == HomeState.Title)
                     {
                         // The shift scales with screen width: 5 units at a width of 1080, or 10
                         // units at 2160. The tween takes one second.

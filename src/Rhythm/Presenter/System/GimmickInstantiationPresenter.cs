@@ -49,9 +49,10 @@ namespace Rhythm.Presenter.System
                 csvDataList.Add(data.Split(','));
             }
 
-            // First row holds the speed in column 0 and the one-based background index in column
-            // 1.
+            // First row holds the speed in column 0, the one-based background index in column 1
+            // and the creator score in column 2.
             gameProgress.SetSpeed(Convert.ToSingle(csvDataList[0][0]));
+            gameProgress.SetCreatorScore(Convert.ToInt32(csvDataList[0][2]));
             StartCoroutine(CoSetMusic());
             StartCoroutine(CoSetGimmick(csvDataList));
         }

@@ -50,11 +50,12 @@ namespace Rhythm.Presenter.System
                 CurrentState = new ReactiveProperty<HomeState>(HomeState.Select);
                 fadeTransition.gameObject.SetActive(true);
                 // An ad plays on every second return, and never on a visit that shows the review
-                // prompt; adCount is static so it counts across scene loads.
+                // prompt; adCount is static so it counts across scene loads, and restarts at -1
+                // so that the count below leaves it at 0 after an ad.
                 if (adCount > 0 && !ShowReview)
                 {
                     StartCoroutine(CoPlayVideo());
-                    adCount = 0;
+                    adCount = -1;
                 }
                 adCount++;
             }

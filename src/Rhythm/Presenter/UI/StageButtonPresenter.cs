@@ -59,7 +59,7 @@ namespace Rhythm.Presenter.UI {
         private void Initialize() {
 
             homePresenter.CurrentState.Subscribe(currentState => {
-                if (currentState == HomeState.Home)
+                if (currentState == HomeState.Title)
                 {
                     // Resetting after one second, presumably once the screen transition has
                     // finished.
