@@ -42,7 +42,7 @@ namespace Host
             Add<Animator>(player);
             Add<AudioSource>(player);
             Add<Rigidbody2D>(player);
-            Add<BoxCollider2D>(player, ("size", new Vector2(0.2f, 1f)), ("offset", new Vector2(0f, 0.5f)));
+            Add<BoxCollider2D>(player, ("size", new Vector2(0.1f, 1f)), ("offset", new Vector2(0f, 0.5f)));
 
             GameObject mainCamera = scene.Make("Main Camera");
             mainCamera.transform.localPosition = new Vector3(3f, 1f, -10f);
@@ -197,7 +197,7 @@ namespace Host
 
         private static GameObject Box(GameObject gameObject, float height, float centre)
         {
-            Add<BoxCollider2D>(gameObject, ("size", new Vector2(0.2f, height)), ("offset", new Vector2(0f, centre)));
+            Add<BoxCollider2D>(gameObject, ("size", new Vector2(0.1f, height)), ("offset", new Vector2(0f, centre)));
             return gameObject;
         }
     }

@@ -20,8 +20,6 @@ public class FPSChecker : MonoBehaviour
 
     private void Update()
     {
-        frameCount++;
-
         if (Time.time >= nextTime)
         {
             text.text = "FPS:" + frameCount;
@@ -30,5 +28,8 @@ public class FPSChecker : MonoBehaviour
             // frames counted in one window.
             nextTime++;
         }
+
+        // Counted after the check, so the frame that closes a window opens the next one.
+        frameCount++;
     }
 }
