@@ -45,11 +45,4 @@ public static class Everyplay
     {
         Console.WriteLine("Everyplay: sharing modal with " + string.Join(", ", metadata.Select(m => m.Key + "=" + m.Value)));
     }
-
-    internal static void Clear()
-    {
-        RecordingSupported = true;
-        IsRecording = false;
-        metadata = new Dictionary<string, object>();
-    }
 }

@@ -337,14 +337,12 @@ public static class LeanTween
 
     public static LTDescr moveX(GameObject gameObject, float to, float time)
     {
-        Transform transform = gameObject.transform;
-        return Tween(gameObject, time, () => transform.position.x, x => transform.position = new Vector3(x, transform.position.y, transform.position.z), to);
+        return Axis(gameObject, 0, to, time, t => t.position, (t, v) => t.position = v);
     }
 
     public static LTDescr moveY(GameObject gameObject, float to, float time)
     {
-        Transform transform = gameObject.transform;
-        return Tween(gameObject, time, () => transform.position.y, y => transform.position = new Vector3(transform.position.x, y, transform.position.z), to);
+        return Axis(gameObject, 1, to, time, t => t.position, (t, v) => t.position = v);
     }
 
     public static LTDescr moveLocal(GameObject gameObject, Vector3 to, float time)
@@ -355,14 +353,12 @@ public static class LeanTween
 
     public static LTDescr moveLocalX(GameObject gameObject, float to, float time)
     {
-        Transform transform = gameObject.transform;
-        return Tween(gameObject, time, () => transform.localPosition.x, x => transform.localPosition = new Vector3(x, transform.localPosition.y, transform.localPosition.z), to);
+        return Axis(gameObject, 0, to, time, t => t.localPosition, (t, v) => t.localPosition = v);
     }
 
     public static LTDescr moveLocalY(GameObject gameObject, float to, float time)
     {
-        Transform transform = gameObject.transform;
-        return Tween(gameObject, time, () => transform.localPosition.y, y => transform.localPosition = new Vector3(transform.localPosition.x, y, transform.localPosition.z), to);
+        return Axis(gameObject, 1, to, time, t => t.localPosition, (t, v) => t.localPosition = v);
     }
 
     public static LTDescr scale(GameObject gameObject, Vector3 to, float time)
@@ -373,20 +369,17 @@ public static class LeanTween
 
     public static LTDescr scaleX(GameObject gameObject, float to, float time)
     {
-        Transform transform = gameObject.transform;
-        return Tween(gameObject, time, () => transform.localScale.x, x => transform.localScale = new Vector3(x, transform.localScale.y, transform.localScale.z), to);
+        return Axis(gameObject, 0, to, time, t => t.localScale, (t, v) => t.localScale = v);
     }
 
     public static LTDescr scaleY(GameObject gameObject, float to, float time)
     {
-        Transform transform = gameObject.transform;
-        return Tween(gameObject, time, () => transform.localScale.y, y => transform.localScale = new Vector3(transform.localScale.x, y, transform.localScale.z), to);
+        return Axis(gameObject, 1, to, time, t => t.localScale, (t, v) => t.localScale = v);
     }
 
     public static LTDescr scaleZ(GameObject gameObject, float to, float time)
     {
-        Transform transform = gameObject.transform;
-        return Tween(gameObject, time, () => transform.localScale.z, z => transform.localScale = new Vector3(transform.localScale.x, transform.localScale.y, z), to);
+        return Axis(gameObject, 2, to, time, t => t.localScale, (t, v) => t.localScale = v);
     }
 
     public static LTDescr value(GameObject gameObject, Action<float> callOnUpdate, float from, float to, float time)
@@ -453,6 +446,19 @@ public static class LeanTween
     {
         float from = 0f;
         return Add(gameObject, time, () => from = get(), k => set(from + (to - from) * k));
+    }
+
+    /// <summary>
+    /// Tweens one axis (0 x, 1 y, 2 z) of a transform's vector, leaving the other two as they are.
+    /// </summary>
+    private static LTDescr Axis(GameObject gameObject, int axis, float to, float time, Func<Transform, Vector3> get, Action<Transform, Vector3> set)
+    {
+        Transform transform = gameObject.transform;
+        return Tween(gameObject, time, () => new[] { get(transform).x, get(transform).y, get(transform).z }[axis], value =>
+        {
+            Vector3 v = get(transform);
+            set(transform, new Vector3(axis == 0 ? value : v.x, axis == 1 ? value : v.y, axis == 2 ? value : v.z));
+        }, to);
     }
 
     private static LTDescr Tween(GameObject gameObject, float time, Func<Vector3> get, Action<Vector3> set, Vector3 to)

@@ -60,6 +60,7 @@ namespace Tests
             typeof(HomePresenter).GetField("adCount", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
             GimmickInstantiationPresenter.StageId = 1;
             Application.systemLanguage = language;
+            Everyplay.RecordingSupported = true;
             output = new StringWriter();
             Console.SetOut(output);
             Run("load " + scene);

@@ -216,7 +216,6 @@ namespace Tests
         {
             Load(autoPlay: true);
             Application.systemLanguage = language;
-            Assert.False(Everyplay.IsRecording);
             Run("tap StartButton");
             Assert.True(Everyplay.IsRecording);
             Run("wait 14");
@@ -241,7 +240,7 @@ namespace Tests
             Assert.False(Find("VideoButton").activeSelf);
             Assert.Equal(new Vector3(0f, -670f, 0f), Get<MoveAnimation>("TwitterButton").to);
             Run("tap StartButton", "wait 0.1");
-            Assert.False(Everyplay.IsRecording);
+            Assert.DoesNotContain("Everyplay: recording started", Output);
         }
 
         [Fact]

@@ -59,11 +59,6 @@ namespace UnityEngine
         {
             return PlayerLoop.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().FirstOrDefault();
         }
-
-        public override string ToString()
-        {
-            return name;
-        }
     }
 
     public enum PrimitiveType
@@ -113,6 +108,7 @@ namespace UnityEngine
                 // A RectTransform takes the place of the plain Transform.
                 newTransform.localPosition = transform.localPosition;
                 newTransform.SetParent(transform.parent);
+                transform.SetParent(null);
                 components.Remove(transform);
             }
             Attach(component);
