@@ -202,24 +202,30 @@ namespace UnityEngine
 
         private static string loadedFrom;
 
-        private static string File
+        private static string File { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
+
+        /// <summary>
+        /// The values of the file under the current persistentDataPath, read when that changes.
+        /// </summary>
+        private static Dictionary<string, string> Values
         {
             get
             {
-                string file = Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
+                string file = File;
                 if (file != loadedFrom)
                 {
                     loadedFrom = file;
                     values.Clear();
-                    if (System.IO.File.Exists(file))
+                    foreach (string line in System.IO.File.Exists(file) ? System.IO.File.ReadAllLines(file) : new string[0])
                     {
-                        foreach (string line in System.IO.File.ReadAllLines(file).Where(l => l.Contains('\t')))
+                        string[] pair = line.Split('\t', 2);
+                        if (pair.Length == 2)
                         {
-                            values[line.Split('\t')[0]] = line.Substring(line.IndexOf('\t') + 1);
+                            values[pair[0]] = pair[1];
                         }
                     }
                 }
-                return file;
+                return values;
             }
         }
 
@@ -235,16 +241,14 @@ namespace UnityEngine
 
         public static string GetString(string key, string defaultValue = "")
         {
-            _ = File;
-            return values.TryGetValue(key, out string value) ? value : defaultValue;
+            return Values.TryGetValue(key, out string value) ? value : defaultValue;
         }
 
         public static void SetString(string key, string value)
         {
-            string file = File;
-            values[key] = value;
-            Directory.CreateDirectory(Path.GetDirectoryName(file));
-            System.IO.File.WriteAllLines(file, values.Select(v => v.Key + "\t" + v.Value));
+            Values[key] = value;
+            Directory.CreateDirectory(Application.persistentDataPath);
+            System.IO.File.WriteAllLines(File, values.Select(v => v.Key + "\t" + v.Value));
         }
     }
 
