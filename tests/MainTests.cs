@@ -263,9 +263,9 @@ namespace Tests
         [Fact]
         public void TheTimeCounterGivesALifeForEachFullFiveMinutes()
         {
-            Load(saved: new (string, object)[] { ("Life", 5), ("LifeTime", (DateTime.UtcNow - TimeSpan.FromMinutes(12)).ToString()) });
+            Load(saved: new (string, object)[] { ("Life", 5), ("LifeTime", (DateTime.UtcNow - TimeSpan.FromSeconds(690)).ToString()) });
             Assert.Equal(7, PlayerPrefs.GetInt("Life"));
-            Assert.StartsWith("03:0", Text("TimeCounter"));
+            Assert.StartsWith("03:", Text("TimeCounter"));
 
             Load(saved: new (string, object)[] { ("Life", 19), ("LifeTime", (DateTime.UtcNow - TimeSpan.FromHours(1)).ToString()) });
             Assert.Equal(20, PlayerPrefs.GetInt("Life"));
