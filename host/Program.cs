@@ -96,7 +96,9 @@ namespace Host
                 Console.WriteLine("no active object: " + name);
                 return;
             }
-            Vector3 place = target.transform.localPosition;
+            // The canvas fits its 1080 x 1920 reference size into the screen.
+            float scale = Math.Min(Screen.width / 1080f, Screen.height / 1920f);
+            Vector3 place = target.transform.localPosition * scale;
             PlayerLoop.Touch(new Vector2(place.x + Screen.width / 2f, place.y + Screen.height / 2f), 0.1f);
             target.GetComponent<Button>()?.onClick.Invoke();
             List<EventTrigger.Entry> entries = target.GetComponent<EventTrigger>()?.triggers.ToList() ?? new List<EventTrigger.Entry>();

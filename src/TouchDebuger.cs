@@ -51,7 +51,8 @@ public class TouchDebuger : MonoBehaviour
                     // The speed is read when the timer fires, not when it is scheduled.
                     playerTransform.Jump(gameProgress.Speed);
                     testSouces1.Play();
-                });
+                })
+                .AddTo(this);
             }
             else if (DebugDataList[i].Id <= 7)
             {
@@ -61,7 +62,8 @@ public class TouchDebuger : MonoBehaviour
                 {
                     playerTransform.Diminish(gameProgress.Speed);
                     testSouces2.Play();
-                });
+                })
+                .AddTo(this);
             }
             else
             {
@@ -73,7 +75,8 @@ public class TouchDebuger : MonoBehaviour
                     playerTransform.Diminish(gameProgress.Speed);
                     testSouces1.Play();
                     testSouces2.Play();
-                });
+                })
+                .AddTo(this);
             }
         }
     }

@@ -249,6 +249,8 @@ public class LTSeq
 
     private LTDescr current;
 
+    public int id { get; internal set; }
+
     public LTSeq append(float delay)
     {
         return Enqueue(LeanTween.Wait(delay));
@@ -285,6 +287,15 @@ public class LTSeq
         {
             Next();
         }
+    }
+
+    /// <summary>
+    /// Drops the items that have not run yet.
+    /// </summary>
+    internal void Cancel()
+    {
+        items.Clear();
+        current = null;
     }
 
     private void Next()
@@ -406,7 +417,7 @@ public static class LeanTween
 
     public static LTSeq sequence()
     {
-        return new LTSeq();
+        return new LTSeq { id = ++lastId };
     }
 
     public static bool isTweening()
@@ -425,6 +436,22 @@ public static class LeanTween
     public static void cancel(GameObject gameObject)
     {
         tweens.Where(tween => tween.target == gameObject).ToList().ForEach(Drop);
+    }
+
+    /// <summary>
+    /// Drops the tween with that id without completing it, or all that a sequence with that id has
+    /// not run yet.
+    /// </summary>
+    public static void cancel(int id)
+    {
+        foreach (LTDescr tween in tweens.Where(tween => tween.id == id || tween.sequence?.id == id).ToList())
+        {
+            if (tween.sequence?.id == id)
+            {
+                tween.sequence.Cancel();
+            }
+            Drop(tween);
+        }
     }
 
     public static void pause(int id)

@@ -1,6 +1,6 @@
 // Replacement for UniRx, which no registry here serves, written from the game's calls:
-// ReactiveProperty and Observable.Timer on the engine stand-in's frames. Where, Skip, First and
-// Subscribe are handed on to System.Reactive.
+// ReactiveProperty and Observable.Timer on the engine stand-in's frames, and AddTo. Where, Skip,
+// First and Subscribe are handed on to System.Reactive.
 using System;
 using System.Collections.Generic;
 using System.Reactive.Disposables;
@@ -182,6 +182,18 @@ namespace UniRx
         public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext)
         {
             return System.ObservableExtensions.Subscribe(source, onNext);
+        }
+    }
+
+    public static class DisposableExtensions
+    {
+        /// <summary>
+        /// Disposes the subscription when the component's game object is destroyed.
+        /// </summary>
+        public static T AddTo<T>(this T disposable, Component component) where T : IDisposable
+        {
+            component.gameObject.onDestroy += disposable.Dispose;
+            return disposable;
         }
     }
 }

@@ -44,6 +44,7 @@ namespace Tests
             Saves = Path.Combine(Path.GetTempPath(), "rhythm-tests", Guid.NewGuid().ToString());
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Saves);
             Environment.SetEnvironmentVariable("UNITY_DATA_PATH", null);
+            Environment.SetEnvironmentVariable("UNITY_SCREEN", null);
             foreach ((string key, object value) in saved)
             {
                 if (value is int number)

@@ -88,6 +88,11 @@ namespace Tests
             Run("wait 1.5");
             Assert.Equal("Stage 3", Text("StageId"));
             Assert.Equal(GameState.Ready, Get<GameProgress>("GameProgress").CurrentState.Value);
+
+            // Back home the fade-out runs; choosing at once fades in and stays until Main loads.
+            Run("load Home", "wait 0.2", "tap Stage3", "tap OkButton", "wait 0.9");
+            Assert.True(Find("Fade").activeSelf);
+            Assert.True(Get<CanvasGroup>("Fade").alpha > 0.8f);
         }
 
         [Fact]

@@ -81,10 +81,13 @@ namespace Tests
         public void RightJumpsAndLeftShrinksOnceAtATime()
         {
             Load();
+            // On a 1440 x 2560 screen the effect lands on the touch in the same 1080 x 1920 space.
+            Environment.SetEnvironmentVariable("UNITY_SCREEN", "1440x2560");
             Run("tap RightButton", "wait 0.16");
             Assert.Equal(0.64f, At("Player").y, 3);
             Assert.True(Get<AudioSource>("RightButton").isPlaying);
             Assert.Equal(new Vector3(270f, 0f, 0f), At("RightEffect"));
+            Environment.SetEnvironmentVariable("UNITY_SCREEN", null);
             Run("tap RightButton", "wait 0.2");
             Assert.Equal(0f, At("Player").y, 3);
 
@@ -277,9 +280,13 @@ namespace Tests
         {
             Load(autoPlay: true);
             Assert.Equal(5, Get<TouchDebuger>("TouchDebuger").DebugDataList.Count);
-            Run("tap StartButton", "wait 11");
+            Run("tap StartButton");
+            // A finger resting on the left half leaves the jumps' effect where it is.
+            PlayerLoop.Touch(new Vector2(100f, 960f), 11f);
+            Run("wait 11");
             Assert.Equal(GameState.Clear, State);
             Assert.Equal(0, PlayerPrefs.GetInt("MinContinueCount1", -1));
+            Assert.Equal(Vector3.zero, At("RightEffect"));
         }
 
         [Fact]

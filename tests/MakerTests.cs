@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Rhythm.Model.System;
@@ -34,9 +35,25 @@ namespace Tests
             Assert.InRange(ids[3], 1, 4);
             Assert.Equal(new[] { 1f, 1.5f, 2f, 2.5f }, times.Select(t => (float)Math.Round(t, 2)));
 
-            Run("load Main", "wait 1");
-            Assert.Equal(GameState.Ready, Get<GameProgress>("GameProgress").CurrentState.Value);
-            Assert.Equal(2.5f * 4f + 0.32f, At("Goal(Clone)").x, 2);
+            // A second take replaces the first, and a device that writes decimals with a comma
+            // still writes and reads them with a point.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Run("key Q", "wait 0.5", "key S", "wait 0.1", "key W", "wait 0.1");
+                rows = File.ReadAllLines(Path.Combine(csv, "Stage0001.csv")).Select(line => line.Split(',')).ToArray();
+                Assert.Equal(3, rows.Length);
+                Assert.Equal(new[] { 0.5f, 0.6f }, rows.Skip(1).Select(row => (float)Math.Round(float.Parse(row[1], CultureInfo.InvariantCulture), 2)));
+
+                Run("load Main", "wait 1");
+                Assert.Equal(GameState.Ready, Get<GameProgress>("GameProgress").CurrentState.Value);
+                Assert.Equal(0.6f * 4f + 0.32f, At("Goal(Clone)").x, 2);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

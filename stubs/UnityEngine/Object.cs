@@ -76,6 +76,11 @@ namespace UnityEngine
 
         internal bool prefab;
 
+        /// <summary>
+        /// Called once when the object is destroyed, by Destroy or a scene load.
+        /// </summary>
+        internal Action onDestroy;
+
         public GameObject(string name)
         {
             this.name = name;

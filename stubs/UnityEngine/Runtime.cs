@@ -92,11 +92,20 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>
+    /// The device's screen in pixels: UNITY_SCREEN as WIDTHxHEIGHT, or else 1080x1920.
+    /// </summary>
     public static class Screen
     {
-        public static int width { get { return 1080; } }
+        public static int width { get { return Size(0, 1080); } }
 
-        public static int height { get { return 1920; } }
+        public static int height { get { return Size(1, 1920); } }
+
+        private static int Size(int index, int fallback)
+        {
+            string[] size = (Environment.GetEnvironmentVariable("UNITY_SCREEN") ?? string.Empty).Split('x');
+            return size.Length == 2 && int.TryParse(size[index], out int pixels) && pixels > 0 ? pixels : fallback;
+        }
     }
 
     public enum SystemLanguage

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Rhythm.Model.Data;
@@ -94,6 +95,7 @@ namespace Rhythm.Model.Maker
         {
             audioSource.PlayOneShot(audioClip[stageId - 1]);
             time = 0f;
+            GimmickDataList.Clear();
             Debug.Log("Start!");
         }
 
@@ -108,13 +110,11 @@ namespace Rhythm.Model.Maker
             FileInfo fileInfo = new FileInfo(Application.dataPath + string.Format("/Resources/CSV/Stage{0:D4}.csv", stageId));
             streamWriter = fileInfo.CreateText();
             // The header line is speed, backgroundId, creatorScore. One Id,Time line follows per
-            // press, in press order.
-            streamWriter.WriteLine(speed[stageId - 1] + "," + backgroundId[stageId - 1] + "," + creatorScore[stageId - 1]);
-            // GimmickDataList is never cleared, so entries accumulate across repeated Q and W
-            // presses.
+            // press since the last Q, in press order, with a point as the decimal separator.
+            streamWriter.WriteLine(speed[stageId - 1].ToString(CultureInfo.InvariantCulture) + "," + backgroundId[stageId - 1] + "," + creatorScore[stageId - 1]);
             foreach (GimmickData gimmickData in GimmickDataList)
             {
-                streamWriter.WriteLine(gimmickData.Id + "," + gimmickData.Time);
+                streamWriter.WriteLine(gimmickData.Id + "," + gimmickData.Time.ToString(CultureInfo.InvariantCulture));
             }
             streamWriter.Flush();
             streamWriter.Close();

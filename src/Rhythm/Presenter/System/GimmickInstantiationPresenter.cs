@@ -5,6 +5,7 @@ using Rhythm.View.UI;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Zenject;
@@ -51,7 +52,7 @@ namespace Rhythm.Presenter.System
 
             // First row holds the speed in column 0, the one-based background index in column 1
             // and the creator score in column 2.
-            gameProgress.SetSpeed(Convert.ToSingle(csvDataList[0][0]));
+            gameProgress.SetSpeed(Convert.ToSingle(csvDataList[0][0], CultureInfo.InvariantCulture));
             gameProgress.SetCreatorScore(Convert.ToInt32(csvDataList[0][2]));
             StartCoroutine(CoSetMusic());
             StartCoroutine(CoSetGimmick(csvDataList));
@@ -81,13 +82,13 @@ namespace Rhythm.Presenter.System
                 GimmickPresenter gimmick = GimmickList[Convert.ToInt32(gimmickData[0]) - 1];
                 // Time times speed gives the x position; at speed 5, time 2.0 places the obstacle
                 // at x 10.64.
-                GimmickPresenter instance = Instantiate(gimmick, new Vector2(Convert.ToSingle(gimmickData[1]) * gameProgress.Speed + 0.64f, gimmick.transform.localPosition.y), Quaternion.identity);
+                GimmickPresenter instance = Instantiate(gimmick, new Vector2(Convert.ToSingle(gimmickData[1], CultureInfo.InvariantCulture) * gameProgress.Speed + 0.64f, gimmick.transform.localPosition.y), Quaternion.identity);
                 // Instances made with Instantiate get no injection unless the container injects
                 // them here.
                 diContainer.InjectGameObject(instance.gameObject);
                 if (TouchDebuger.gameObject.activeSelf)
                 {
-                    TouchDebuger.DebugDataList.Add(new DebugData() { Time = Convert.ToSingle(gimmickData[1]), Id = Convert.ToInt32(gimmickData[0]) });
+                    TouchDebuger.DebugDataList.Add(new DebugData() { Time = Convert.ToSingle(gimmickData[1], CultureInfo.InvariantCulture), Id = Convert.ToInt32(gimmickData[0]) });
                 }
 
                 frame++;
@@ -100,7 +101,7 @@ namespace Rhythm.Presenter.System
                 }
             }
             // The last row's time places the goal, with a smaller offset than the obstacles.
-            var instanseGoal = Instantiate(goal, new Vector2(Convert.ToSingle(csvDataList.Last()[1]) * gameProgress.Speed + 0.32f, goal.transform.localPosition.y), Quaternion.identity);
+            var instanseGoal = Instantiate(goal, new Vector2(Convert.ToSingle(csvDataList.Last()[1], CultureInfo.InvariantCulture) * gameProgress.Speed + 0.32f, goal.transform.localPosition.y), Quaternion.identity);
             diContainer.InjectGameObject(instanseGoal);
             percentTextPresenter.SetGoalPosition(instanseGoal.transform.localPosition.x);
             gameProgress.NextState();

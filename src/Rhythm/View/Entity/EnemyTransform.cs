@@ -41,13 +41,13 @@ namespace Rhythm.View.Entity
         public void MoveUp(float speed)
         {
             // The move lasts 1.28 / speed seconds, so at speed 2 it takes 0.64 s.
-            LeanTween.moveY(gameObject, firstPosition.y + 0.5f, 1.28f / speed);
+            LeanTween.moveLocalY(gameObject, firstPosition.y + 0.5f, 1.28f / speed);
             IsMovedDown = false;
         }
 
         public void MoveDown(float speed)
         {
-            LeanTween.moveY(gameObject, firstPosition.y, 1.28f / speed);
+            LeanTween.moveLocalY(gameObject, firstPosition.y, 1.28f / speed);
             IsMovedDown = true;
         }
     }

@@ -21,6 +21,8 @@ namespace Rhythm.View.UI
 
         private Vector3 firstScale;
 
+        private IDisposable delayTimer;
+
         void Awake()
         {
             // The resting scale is captured once in Awake, so every pulse returns to the same
@@ -46,7 +48,7 @@ namespace Rhythm.View.UI
 
             // Both the delay and the tweens ignore time scale, so the pulse still plays while the
             // game is paused.
-            Observable
+            delayTimer = Observable
                 .Timer(TimeSpan.FromSeconds(delayTime), Scheduler.MainThreadIgnoreTimeScale)
                 .Subscribe(_ => 
                 {
@@ -55,6 +57,12 @@ namespace Rhythm.View.UI
                     .append(LeanTween.scale(gameObject, to, 0.2f).setIgnoreTimeScale(true))
                     .append(LeanTween.scale(gameObject, firstScale, 0.2f).setIgnoreTimeScale(true));
                 });
+        }
+
+        private void OnDisable()
+        {
+            // A delay still running is dropped; the next enable starts it again.
+            delayTimer.Dispose();
         }
     }
 }

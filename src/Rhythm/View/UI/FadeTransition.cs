@@ -29,6 +29,8 @@ namespace Rhythm.View.UI
             }
         }
 
+        private LTSeq fadeOutSequence;
+
         void Start()
         {
                 
@@ -44,6 +46,11 @@ namespace Rhythm.View.UI
         /// </summary>
         public void FadeIn(float time)
         {
+            // A fade-out still running is cancelled, so that its deactivation does not follow.
+            if (fadeOutSequence != null)
+            {
+                LeanTween.cancel(fadeOutSequence.id);
+            }
             gameObject.SetActive(true);
 
             switch (fadeMode)
@@ -74,7 +81,7 @@ namespace Rhythm.View.UI
         /// </summary>
         public void FadeOut(float time)
         {
-            LTSeq seq = LeanTween.sequence();
+            LTSeq seq = fadeOutSequence = LeanTween.sequence();
 
             switch (fadeMode)
             {

@@ -21,6 +21,8 @@ namespace Rhythm.View.UI
 
         public Vector3 firstPosition;
 
+        private IDisposable delayTimer;
+
         void Awake()
         {
             // A zero start value means it was not set, so the scene position is used; this means
@@ -45,7 +47,7 @@ namespace Rhythm.View.UI
         {
             transform.localPosition = firstPosition;
 
-            Observable
+            delayTimer = Observable
                 .Timer(TimeSpan.FromSeconds(delayTime), Scheduler.MainThreadIgnoreTimeScale)
                 .Subscribe(_ => 
                 {
@@ -53,6 +55,12 @@ namespace Rhythm.View.UI
                     // game is paused.
                     LeanTween.moveLocal(gameObject, to, 1).setIgnoreTimeScale(true).setEaseOutExpo();
                 });
+        }
+
+        private void OnDisable()
+        {
+            // A delay still running is dropped; the next enable starts it again.
+            delayTimer.Dispose();
         }
     }
 }

@@ -34,9 +34,10 @@ namespace Rhythm.View.UI
         {
             if (JumpMode)
             {
-                // This runs only when the jump starts and a touch is still down at that moment.
+                // This runs only when the jump starts and a touch on the right half is still down
+                // at that moment.
                 playerTransform.IsJumping
-                    .Where(isJumping => isJumping == true && Input.touchCount > 0)
+                    .Where(isJumping => isJumping == true && Input.touches.Any(touch => touch.position.x > Screen.width * 0.5f))
                     .Subscribe(_ => 
                     {
                         Vector2 touchPosition = Input.touches
@@ -56,7 +57,7 @@ namespace Rhythm.View.UI
             else 
             {
                 playerTransform.IsDiminishing
-                    .Where(isDiminishing => isDiminishing == true && Input.touchCount > 0)
+                    .Where(isDiminishing => isDiminishing == true && Input.touches.Any(touch => touch.position.x < Screen.width * 0.5f))
                     .Subscribe(_ => 
                     {
                         Vector2 touchPosition = Input.touches
