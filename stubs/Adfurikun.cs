@@ -7,12 +7,11 @@ using UnityEngine;
 public class AdfurikunMovieRewardUtility : MonoBehaviour
 {
     /// <summary>
-    /// The status sent when a video has been watched to the end, under both names the game uses.
+    /// The status sent when a video has been watched to the end.
     /// </summary>
     public enum ADF_MovieStatus
     {
-        FinishedPlaying,
-        FINISHED = FinishedPlaying
+        FinishedPlaying
     }
 
     private GameObject movieRewardSrcObject;

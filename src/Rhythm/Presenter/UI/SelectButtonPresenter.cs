@@ -85,7 +85,7 @@ namespace Rhythm.Presenter.UI {
         
             Debug.Log("abc" + arrayList[0] + arrayList[1]);
             // Only a fully watched video unlocks the saved stage; other statuses leave it locked.
-            if((int)arrayList[0] == (int)AdfurikunMovieRewardUtility.ADF_MovieStatus.FINISHED)
+            if((int)arrayList[0] == (int)AdfurikunMovieRewardUtility.ADF_MovieStatus.FinishedPlaying)
             {
                 PlayerPrefs.SetInt("CanPlay" + cacheStageId, 1);
                 cacheStageId = -1;
