@@ -19,7 +19,7 @@ namespace Rhythm.View.UI
             }
         }
 
-        private bool isFlashinng;
+        private bool isFlashing;
 
         void Start()
         {
@@ -30,7 +30,7 @@ namespace Rhythm.View.UI
         {
             // Update starts a new blink only after the previous one has ended, so blinks never
             // overlap.
-            if (isFlashinng == false)
+            if (isFlashing == false)
             {
                 Flash(1);
             }
@@ -45,10 +45,10 @@ namespace Rhythm.View.UI
             LTSeq seq = LeanTween.sequence();
             canvasGroup.alpha = 0;
             seq
-            .append(() => isFlashinng = true)
+            .append(() => isFlashing = true)
             .append(LeanTween.alphaCanvas(canvasGroup, 1, time / 2))
             .append(LeanTween.alphaCanvas(canvasGroup, 0, time / 2))
-            .append(() => isFlashinng = false);
+            .append(() => isFlashing = false);
         }
     }
 }
