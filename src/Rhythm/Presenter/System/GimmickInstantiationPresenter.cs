@@ -101,9 +101,9 @@ namespace Rhythm.Presenter.System
                 }
             }
             // The last row's time places the goal, with a smaller offset than the obstacles.
-            var instanseGoal = Instantiate(goal, new Vector2(Convert.ToSingle(csvDataList.Last()[1], CultureInfo.InvariantCulture) * gameProgress.Speed + 0.32f, goal.transform.localPosition.y), Quaternion.identity);
-            diContainer.InjectGameObject(instanseGoal);
-            percentTextPresenter.SetGoalPosition(instanseGoal.transform.localPosition.x);
+            var instanceGoal = Instantiate(goal, new Vector2(Convert.ToSingle(csvDataList.Last()[1], CultureInfo.InvariantCulture) * gameProgress.Speed + 0.32f, goal.transform.localPosition.y), Quaternion.identity);
+            diContainer.InjectGameObject(instanceGoal);
+            percentTextPresenter.SetGoalPosition(instanceGoal.transform.localPosition.x);
             gameProgress.NextState();
         }
     }
