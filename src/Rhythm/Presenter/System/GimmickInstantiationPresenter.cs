@@ -6,6 +6,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Zenject;
@@ -42,7 +43,7 @@ namespace Rhythm.Presenter.System
         {
             // Stage files are named with four digits, so stage 7 loads CSV/Stage0007.
             TextAsset csvFile = Resources.Load(string.Format("CSV/Stage{0:D4}", StageId)) as TextAsset;
-            global::System.IO.StringReader stringReader = new global::System.IO.StringReader(csvFile.text);
+            StringReader stringReader = new StringReader(csvFile.text);
             List<string[]> csvDataList = new List<string[]>();
             while (stringReader.Peek() > -1)
             {
