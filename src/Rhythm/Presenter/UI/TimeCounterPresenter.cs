@@ -56,8 +56,8 @@ namespace Rhythm.Presenter.UI {
                     {
                         // The added second keeps the display from showing 00:00 before the refill
                         // happens.
-                        var tss = TimeSpan.FromMinutes(5) + TimeSpan.FromSeconds(1) - ts;
-                        text.text = string.Format("{0:D2}:{1:D2}", tss.Minutes, tss.Seconds);
+                        var countdown = TimeSpan.FromMinutes(5) + TimeSpan.FromSeconds(1) - ts;
+                        text.text = string.Format("{0:D2}:{1:D2}", countdown.Minutes, countdown.Seconds);
                     }
                     else
                         text.text = string.Empty;
