@@ -481,7 +481,11 @@ public static class LeanTween
     private static LTDescr Axis(GameObject gameObject, int axis, float to, float time, Func<Transform, Vector3> get, Action<Transform, Vector3> set)
     {
         Transform transform = gameObject.transform;
-        return Tween(gameObject, time, () => new[] { get(transform).x, get(transform).y, get(transform).z }[axis], value =>
+        return Tween(gameObject, time, () =>
+        {
+            Vector3 v = get(transform);
+            return axis == 0 ? v.x : axis == 1 ? v.y : v.z;
+        }, value =>
         {
             Vector3 v = get(transform);
             set(transform, new Vector3(axis == 0 ? value : v.x, axis == 1 ? value : v.y, axis == 2 ? value : v.z));
